@@ -44,7 +44,7 @@ public class SteeringControl : MonoBehaviour {
 	}
 	
 	void Start () {
-	
+		InitializeSteering();
 	}
 	
 	void Update () {

@@ -52,8 +52,10 @@ public class menu: MonoBehaviour {
 	public static bool isLoading;
 
 	void Awake() {
-		// Resets the time scale in case the previous scene left the game paused.
+		// Resets the time scale in case the previous scene left the game paused, and the loading
+		// flag that a level pick left set.
 		Time.timeScale = 1;
+		isLoading = false;
 		selectedCar = PlayerPrefs.GetInt("selectedcar");
 		// First run is detected by the absence of this key; only then are default player records
 		// written before they are read.
