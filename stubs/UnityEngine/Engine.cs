@@ -155,7 +155,6 @@ namespace UnityEngine {
 		public static float timeScale = 1;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float time => (float)now;
 		internal static double now;
 
 		internal static void Advance() {
