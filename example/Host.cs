@@ -82,10 +82,7 @@ public static class Host {
 			Frames(1);
 			break;
 		case "lift":
-			if (finger is Touch lifted) {
-				lifted.phase = TouchPhase.Ended;
-				finger = lifted;
-			}
+			if (finger is Touch lifted) finger = lifted with { phase = TouchPhase.Ended };
 			Frames(1);
 			break;
 		case "finish":

@@ -14,7 +14,7 @@ public class ObserverCollider : MonoBehaviour {
 	internal bool touchable {
 		get {
 			Collider c = GetComponent<Collider>();
-			return gameObject.inScene && gameObject.activeInHierarchy && c != null && c.enabled;
+			return gameObject.live && c != null && c.enabled;
 		}
 	}
 

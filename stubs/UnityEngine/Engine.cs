@@ -83,7 +83,7 @@ namespace UnityEngine {
 				if (m.started && Live(m)) Call(m, "Update", null);
 			}
 			foreach (Routine r in routines.ToArray()) {
-				if (r.frame < frameCount && Time.now >= r.at && r.owner.gameObject.inScene && r.owner.gameObject.activeInHierarchy) Resume(r);
+				if (r.frame < frameCount && Time.now >= r.at && r.owner.gameObject.live) Resume(r);
 			}
 			foreach (MonoBehaviour m in scripts) {
 				if (m.started && Live(m)) Call(m, "LateUpdate", null);
@@ -92,13 +92,13 @@ namespace UnityEngine {
 			if (pending != null) Load(pending);
 		}
 
-		static bool Live(MonoBehaviour m) => m.enabled && m.gameObject.inScene && m.gameObject.activeInHierarchy;
+		static bool Live(MonoBehaviour m) => m.enabled && m.gameObject.live;
 
 		/// <summary>
 		/// Awake, once, on the scripts of an active object in the scene and of its active children.
 		/// </summary>
 		internal static void Wake(GameObject o) {
-			if (building || !o.inScene || !o.activeInHierarchy) return;
+			if (building || !o.live) return;
 			foreach (Component c in o.components.ToArray()) {
 				if (c is MonoBehaviour m && !m.awoken) {
 					m.awoken = true;

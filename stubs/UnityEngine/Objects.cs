@@ -58,6 +58,11 @@ namespace UnityEngine {
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
+		/// <summary>
+		/// Active in the current scene: what the lifecycle runs and a hit test finds.
+		/// </summary>
+		internal bool live => inScene && activeInHierarchy;
+
 		public void SetActive(bool value) {
 			active = value;
 			if (value) Engine.Wake(this);
