@@ -112,9 +112,8 @@ public class menu: MonoBehaviour {
 			return;
 		}
 
-		// GetKey fires every frame while held, so the ad call and popup repeat until the key is
-		// released.
-		if( Input.GetKey(KeyCode.Escape)) {
+		// Once per press, so the ad call and popup do not repeat while the key is held.
+		if( Input.GetKeyDown(KeyCode.Escape)) {
 			Common.showFullscreenAds("exit");
 			popupExit.SetActive(true);
 			// Menu buttons are disabled while the exit popup is up so only popup buttons respond.
@@ -209,9 +208,8 @@ public class menu: MonoBehaviour {
 			btnTruckSel.SetActive(true);
 			Common.scaleAnim(obj,new Vector3(0.8f, 0.6f,1.0f),0.0f);
 			iTween.MoveTo(Camera.main.gameObject, iTween.Hash("x",truckPos[selectedCar].position.x,"y",truckPos[selectedCar].position.y,"z",truckPos[selectedCar].position.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
-			// Only the rotation's x and z components are passed, which are quaternion parts rather
-			// than angles; y is a fixed angle of 306.6 degrees.
-			iTween.RotateTo(Camera.main.gameObject, iTween.Hash("x",truckPos[selectedCar].rotation.x,"y",306.6f,"z",truckPos[selectedCar].rotation.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
+			// Pitch and roll come from the truck view's angles; y is a fixed angle of 306.6 degrees.
+			iTween.RotateTo(Camera.main.gameObject, iTween.Hash("x",truckPos[selectedCar].eulerAngles.x,"y",306.6f,"z",truckPos[selectedCar].eulerAngles.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
 
 		} else if( name == "btnGo") {
 			Common.scaleAnim(obj,new Vector3(0.8f, 0.6f,1.0f),0.0f);
@@ -242,7 +240,7 @@ public class menu: MonoBehaviour {
 			iTween.MoveTo(Camera.main.gameObject, iTween.Hash("x",mainCamPos.position.x,"y",mainCamPos.position.y,"z",mainCamPos.position.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
 			// Fixed yaw of 86.6 degrees for the main menu view, paired with 306.6 in the truck
 			// view.
-			iTween.RotateTo(Camera.main.gameObject, iTween.Hash("x",mainCamPos.rotation.x,"y",86.6f,"z",mainCamPos.rotation.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
+			iTween.RotateTo(Camera.main.gameObject, iTween.Hash("x",mainCamPos.eulerAngles.x,"y",86.6f,"z",mainCamPos.eulerAngles.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
 		} else if( name == "btnLevelsNext") {
 			Common.scaleAnim(obj,new Vector3(3.0f, 3.0f,1.0f),0.0f);
 
@@ -369,7 +367,7 @@ public class menu: MonoBehaviour {
 		btnTruckSel.SetActive(false);
 		btnLevels.SetActive(true);
 		iTween.MoveTo(Camera.main.gameObject, iTween.Hash("x",truckPos[selectedCar].position.x,"y",truckPos[selectedCar].position.y,"z",truckPos[selectedCar].position.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
-		iTween.RotateTo(Camera.main.gameObject, iTween.Hash("x",truckPos[selectedCar].rotation.x,"y",306.6f,"z",truckPos[selectedCar].rotation.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
+		iTween.RotateTo(Camera.main.gameObject, iTween.Hash("x",truckPos[selectedCar].eulerAngles.x,"y",306.6f,"z",truckPos[selectedCar].eulerAngles.z,"time",0.5f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
 		setLevels();
 		if(trbtnLevelsBack.GetComponent<AutomaticPositioning>().enabled) {
 			trbtnLevelsBack.GetComponent<AutomaticPositioning>().SetPos();

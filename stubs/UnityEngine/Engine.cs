@@ -178,13 +178,13 @@ namespace UnityEngine {
 	/// The host sets the touches, keys and mouse for the coming frame.
 	/// </summary>
 	public static class Input {
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
 		static readonly bool[] buttons = new bool[3], buttonsBefore = new bool[3];
 
 		public static Touch[] touches { get; set; } = new Touch[0];
 		public static Vector3 mousePosition { get; set; }
 
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !keysBefore.Contains(key);
 		public static bool GetMouseButtonDown(int button) => buttons[button] && !buttonsBefore[button];
 		public static bool GetMouseButtonUp(int button) => !buttons[button] && buttonsBefore[button];
 
@@ -195,7 +195,11 @@ namespace UnityEngine {
 
 		public static void SetMouseButton(int button, bool down) => buttons[button] = down;
 
-		internal static void EndFrame() => buttons.CopyTo(buttonsBefore, 0);
+		internal static void EndFrame() {
+			buttons.CopyTo(buttonsBefore, 0);
+			keysBefore.Clear();
+			keysBefore.UnionWith(keys);
+		}
 	}
 
 	public static class Screen {
