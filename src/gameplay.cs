@@ -119,7 +119,6 @@ public class gameplay : MonoBehaviour{
 	public void processButtonsDown(ObserverTouch source){
 		string buttonName = source.TouchCollider.name;
 		GameObject objButton = source.TouchCollider.gameObject;
-		Transform trnsButton = source.TouchCollider.transform;
 		
 		if(buttonName == "btnGOHome"){
 			auClick.Play();
@@ -199,7 +198,6 @@ public class gameplay : MonoBehaviour{
 	public void processButtonsUp(ObserverTouch source){
 		string buttonName = source.TouchCollider.name;
 		GameObject objButton = source.TouchCollider.gameObject;
-		Transform trnsButton = source.TouchCollider.transform;
 		
 		if(buttonName == "btnGOHome"){
 			// The up scale is the button's resting size; the press handler shrinks it to give

@@ -122,16 +122,9 @@ public class menu: MonoBehaviour {
 	}
 
 	public void popupButtonsDown(ObserverTouch source){
-		var name = source.TouchCollider.name;
-		var tag = source.TouchCollider.tag;
-		GameObject obj = source.TouchCollider.gameObject;
-		Transform tr = source.TouchCollider.transform;
 	}
 	public void popupButtonsUp(ObserverTouch source){
 		var name = source.TouchCollider.name;
-		var tag = source.TouchCollider.tag;
-		GameObject obj = source.TouchCollider.gameObject;
-		Transform tr = source.TouchCollider.transform;
 
 		if( name == "btnExitNo") {
 			auClick.Play();
@@ -151,7 +144,6 @@ public class menu: MonoBehaviour {
 		var name = source.TouchCollider.name;
 		var tag = source.TouchCollider.tag;
 		GameObject obj = source.TouchCollider.gameObject;
-		Transform tr = source.TouchCollider.transform;
 
 		if( tag == "level" ) {
 			auClick.Play();
@@ -187,7 +179,6 @@ public class menu: MonoBehaviour {
 		var name = source.TouchCollider.name;
 		var tag = source.TouchCollider.tag;
 		GameObject obj = source.TouchCollider.gameObject;
-		Transform tr = source.TouchCollider.transform;
 
 		if( tag == "level") {
 			Common.scaleAnim(obj,new Vector3(6.0f, 4.0f,1.0f),0.0f);
