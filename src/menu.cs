@@ -87,7 +87,7 @@ public class menu: MonoBehaviour {
 			PlayerPrefs.SetInt("GameSound",1);
 		}
 
-		blnSound = (PlayerPrefs.GetInt("GameSound") == 1) ? true : false;
+		blnSound = PlayerPrefs.GetInt("GameSound") == 1;
 		if( blnSound ) {
 			objSound.GetComponent<Renderer>().material = soundOn;
 			AudioListener.volume = 1.0f;
