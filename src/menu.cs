@@ -293,8 +293,8 @@ public class menu: MonoBehaviour {
 		// assumed here.
 		currPage = nextPage = 0;
 		levelPages[0].transform.localPosition = new Vector3(0.0f, 0.0f, 2.0f);
-		levelPages[1].transform.localPosition = new Vector3(30.0f, 0.0f, 2.0f);
-		levelPages[2].transform.localPosition = new Vector3(60.0f, 0.0f, 2.0f);
+		levelPages[1].transform.localPosition = new Vector3(pageMoveDist, 0.0f, 2.0f);
+		levelPages[2].transform.localPosition = new Vector3(pageMoveDist * 2, 0.0f, 2.0f);
 		btnLevels.SetActive(true);
 		btnTruckSel.SetActive(false);
 		setLevels();
