@@ -32,7 +32,6 @@ public class menu: MonoBehaviour {
 	/// </summary>
 	public static int selectedLevel;
 
-	/*New*/
 	public Camera camGUI;
 	private int currPage;
 	private int nextPage;
